@@ -1,0 +1,4 @@
+public class LevelObjectsManager : Singleton<LevelObjectsManager>
+{
+    public string LevelName;
+}

@@ -1,0 +1,4 @@
+public class TransitionManager : Singleton<TransitionManager>
+{
+    public bool TapsDone;
+}
