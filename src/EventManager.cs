@@ -187,7 +187,7 @@ public class EventManager : Singleton<EventManager>
             UM_GameServiceManager.Instance.UnlockAchievement("2_world");
             GameAnalytics.NewDesignEvent("GameProgression:2_world:" + Mathf.Floor((float)(timePlayedV / 60)).ToString());
         }
-        if (SaveManager.Instance.oldLevelPackages[1].Count <= 0 && (int)SaveManager.Instance.normLvlChaptOn[1] >= 60)
+        if (SaveManager.Instance.oldLevelPackages[2].Count <= 0 && (int)SaveManager.Instance.normLvlChaptOn[2] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("3_world");
             GameAnalytics.NewDesignEvent("GameProgression:3_world:" + Mathf.Floor((float)(timePlayedV / 60)).ToString());
@@ -202,7 +202,7 @@ public class EventManager : Singleton<EventManager>
             UM_GameServiceManager.Instance.UnlockAchievement("2_h_world");
             GameAnalytics.NewDesignEvent("GameProgression:2_h_world:" + Mathf.Floor((float)(timePlayedV / 60)).ToString());
         }
-        if (SaveManager.Instance.oldHardLevels[1].Count <= 0 && (int)SaveManager.Instance.hardLvlChaptOn[1] >= 60)
+        if (SaveManager.Instance.oldHardLevels[2].Count <= 0 && (int)SaveManager.Instance.hardLvlChaptOn[2] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("3_h_world");
             GameAnalytics.NewDesignEvent("GameProgression:3_h_world:" + Mathf.Floor((float)(timePlayedV / 60)).ToString());
@@ -210,10 +210,10 @@ public class EventManager : Singleton<EventManager>
 
         if (SaveManager.Instance.oldLevelPackages[0].Count <= 0 &&
            SaveManager.Instance.oldLevelPackages[1].Count <= 0 &&
-           SaveManager.Instance.oldLevelPackages[1].Count <= 0 &&
+           SaveManager.Instance.oldLevelPackages[2].Count <= 0 &&
             (int)SaveManager.Instance.normLvlChaptOn[0] >= 60 &&
             (int)SaveManager.Instance.normLvlChaptOn[1] >= 60 &&
-            (int)SaveManager.Instance.normLvlChaptOn[1] >= 60)
+            (int)SaveManager.Instance.normLvlChaptOn[2] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("all_nrml_worlds");
             // These three events append raw seconds as a float rather than whole minutes as above.
@@ -221,10 +221,10 @@ public class EventManager : Singleton<EventManager>
         }
         if (SaveManager.Instance.oldHardLevels[0].Count <= 0 &&
            SaveManager.Instance.oldHardLevels[1].Count <= 0 &&
-           SaveManager.Instance.oldHardLevels[1].Count <= 0 &&
+           SaveManager.Instance.oldHardLevels[2].Count <= 0 &&
             (int)SaveManager.Instance.hardLvlChaptOn[0] >= 60 &&
             (int)SaveManager.Instance.hardLvlChaptOn[1] >= 60 &&
-            (int)SaveManager.Instance.hardLvlChaptOn[1] >= 60)
+            (int)SaveManager.Instance.hardLvlChaptOn[2] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("all_hard_worlds");
             GameAnalytics.NewDesignEvent("GameProgression:all_hard_worlds:" + timePlayedV);
@@ -232,16 +232,16 @@ public class EventManager : Singleton<EventManager>
         }
         if (SaveManager.Instance.oldLevelPackages[0].Count <= 0 &&
            SaveManager.Instance.oldLevelPackages[1].Count <= 0 &&
-           SaveManager.Instance.oldLevelPackages[1].Count <= 0 &&
+           SaveManager.Instance.oldLevelPackages[2].Count <= 0 &&
             (int)SaveManager.Instance.normLvlChaptOn[0] >= 60 &&
             (int)SaveManager.Instance.normLvlChaptOn[1] >= 60 &&
-            (int)SaveManager.Instance.normLvlChaptOn[1] >= 60 &&
+            (int)SaveManager.Instance.normLvlChaptOn[2] >= 60 &&
             SaveManager.Instance.oldHardLevels[0].Count <= 0 &&
            SaveManager.Instance.oldHardLevels[1].Count <= 0 &&
-           SaveManager.Instance.oldHardLevels[1].Count <= 0 &&
+           SaveManager.Instance.oldHardLevels[2].Count <= 0 &&
             (int)SaveManager.Instance.hardLvlChaptOn[0] >= 60 &&
             (int)SaveManager.Instance.hardLvlChaptOn[1] >= 60 &&
-            (int)SaveManager.Instance.hardLvlChaptOn[1] >= 60)
+            (int)SaveManager.Instance.hardLvlChaptOn[2] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("all_levels");
             GameAnalytics.NewDesignEvent("GameProgression:all_levels:" + timePlayedV);

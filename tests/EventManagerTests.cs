@@ -99,6 +99,14 @@ public class EventManagerTests
         Assert.Contains("GameAnalytics.NewDesignEvent GameProgression:all_levels:0.015625", Printed());
     }
 
+    [Fact]
+    public void ThirdWorldNotDoneKeepsItsAchievementsLocked()
+    {
+        Start("60", "60", "59", "60", "60", "60:45").Events.CheckLvlAchievements();
+
+        Assert.Equal(new[] { "1_chap", "1_world", "2_world", "1_h_world", "2_h_world" }, Unlocked());
+    }
+
     [Theory]
     [InlineData("12:13,30", true)]
     [InlineData("20:30,12", false)]
