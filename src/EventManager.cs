@@ -567,21 +567,21 @@ public class EventManager : Singleton<EventManager>
     /// </summary>
     bool FirstChapDone()
     {
-        bool boolzTA = true;
+        bool done = true;
 
         for (int i = 0; i < SaveManager.Instance.oldLevelPackages[0].Count; i++)
         {
             if ((int)SaveManager.Instance.oldLevelPackages[0][i] <= 12)
             {
-                boolzTA = false;
+                done = false;
                 break;
             }
         }
         if ((int)SaveManager.Instance.normLvlChaptOn[0] < 12)
         {
-            boolzTA = false;
+            done = false;
         }
-        return boolzTA;
+        return done;
     }
     /// <summary>
     /// Both events carry the current rate; after sending, the star display resets to three and the
