@@ -135,7 +135,7 @@ public class EventManager : Singleton<EventManager>
             shapes.text = shapesV.ToString();
             // Time is kept in seconds and shown in whole minutes, for example 5430 seconds shows
             // as 90.
-            timePlayed.text = Mathf.Floor((float)(timePlayedV / 60)).ToString();
+            timePlayed.text = Mathf.Floor(timePlayedV / 60).ToString();
             finishedLevels.text = SaveManager.Instance.ReturnLvlProg(true).ToString() + "|360";
             skippedLevels.text = SaveManager.Instance.ReturnLvlProg(false).ToString() + "|360";
             PlayerPrefs.SetInt(retriesKey, retriesV);
@@ -180,32 +180,32 @@ public class EventManager : Singleton<EventManager>
             UM_GameServiceManager.Instance.UnlockAchievement("1_world");
             // The design event carries whole minutes played, for example
             // GameProgression:1_world:90.
-            GameAnalytics.NewDesignEvent("GameProgression:1_world:" + Mathf.Floor((float)(timePlayedV / 60)).ToString());
+            GameAnalytics.NewDesignEvent("GameProgression:1_world:" + Mathf.Floor(timePlayedV / 60).ToString());
         }
         if (SaveManager.Instance.oldLevelPackages[1].Count <= 0 && (int)SaveManager.Instance.normLvlChaptOn[1] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("2_world");
-            GameAnalytics.NewDesignEvent("GameProgression:2_world:" + Mathf.Floor((float)(timePlayedV / 60)).ToString());
+            GameAnalytics.NewDesignEvent("GameProgression:2_world:" + Mathf.Floor(timePlayedV / 60).ToString());
         }
         if (SaveManager.Instance.oldLevelPackages[2].Count <= 0 && (int)SaveManager.Instance.normLvlChaptOn[2] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("3_world");
-            GameAnalytics.NewDesignEvent("GameProgression:3_world:" + Mathf.Floor((float)(timePlayedV / 60)).ToString());
+            GameAnalytics.NewDesignEvent("GameProgression:3_world:" + Mathf.Floor(timePlayedV / 60).ToString());
         }
         if (SaveManager.Instance.oldHardLevels[0].Count <= 0 && (int)SaveManager.Instance.hardLvlChaptOn[0] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("1_h_world");
-            GameAnalytics.NewDesignEvent("GameProgression:1_h_world:" + Mathf.Floor((float)(timePlayedV / 60)).ToString());
+            GameAnalytics.NewDesignEvent("GameProgression:1_h_world:" + Mathf.Floor(timePlayedV / 60).ToString());
         }
         if (SaveManager.Instance.oldHardLevels[1].Count <= 0 && (int)SaveManager.Instance.hardLvlChaptOn[1] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("2_h_world");
-            GameAnalytics.NewDesignEvent("GameProgression:2_h_world:" + Mathf.Floor((float)(timePlayedV / 60)).ToString());
+            GameAnalytics.NewDesignEvent("GameProgression:2_h_world:" + Mathf.Floor(timePlayedV / 60).ToString());
         }
         if (SaveManager.Instance.oldHardLevels[2].Count <= 0 && (int)SaveManager.Instance.hardLvlChaptOn[2] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("3_h_world");
-            GameAnalytics.NewDesignEvent("GameProgression:3_h_world:" + Mathf.Floor((float)(timePlayedV / 60)).ToString());
+            GameAnalytics.NewDesignEvent("GameProgression:3_h_world:" + Mathf.Floor(timePlayedV / 60).ToString());
         }
 
         if (SaveManager.Instance.oldLevelPackages[0].Count <= 0 &&
@@ -529,32 +529,32 @@ public class EventManager : Singleton<EventManager>
     {
         if (safe)
         {
-            if (Mathf.Floor((float)(timePlayedV / 60)) >= 90)
+            if (Mathf.Floor(timePlayedV / 60) >= 90)
             {
                 UM_GameServiceManager.Instance.UnlockAchievement("90_times");
                 return;
             }
-            else if (Mathf.Floor((float)(timePlayedV / 60)) >= 45)
+            else if (Mathf.Floor(timePlayedV / 60) >= 45)
             {
                 UM_GameServiceManager.Instance.UnlockAchievement("45_times");
                 return;
             }
-            else if (Mathf.Floor((float)(timePlayedV / 60)) >= 10)
+            else if (Mathf.Floor(timePlayedV / 60) >= 10)
             {
                 UM_GameServiceManager.Instance.UnlockAchievement("10_times");
                 return;
             }
             return;
         }
-        if (Mathf.Floor((float)(timePlayedV / 60)) >= 10)
+        if (Mathf.Floor(timePlayedV / 60) >= 10)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("10_times");
         }
-        if (Mathf.Floor((float)(timePlayedV / 60)) >= 45)
+        if (Mathf.Floor(timePlayedV / 60) >= 45)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("45_times");
         }
-        if (Mathf.Floor((float)(timePlayedV / 60)) >= 90)
+        if (Mathf.Floor(timePlayedV / 60) >= 90)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("90_times");
         }
@@ -673,7 +673,7 @@ public class EventManager : Singleton<EventManager>
     public void OnSkip(string lvl)
     {
         // The skip event carries whole minutes of lifetime play, for example Skip:lvl:12.
-        GameAnalytics.NewDesignEvent("Skip:" + lvl + ":" + Mathf.Floor((float)(timePlayedV / 60)).ToString());
+        GameAnalytics.NewDesignEvent("Skip:" + lvl + ":" + Mathf.Floor(timePlayedV / 60).ToString());
     }
     /// <summary>
     /// Resets level time and starts counting; Retries is not cleared here.
