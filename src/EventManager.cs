@@ -175,34 +175,34 @@ public class EventManager : Singleton<EventManager>
         {
             UM_GameServiceManager.Instance.UnlockAchievement("1_chap");
         }
-        if (SaveManager.Instance.oldLevelPackages[0].Count <= 0 && (int)SaveManager.Instance.normLvlChaptOn[0] >= 60)
+        if (SaveManager.Instance.oldLevelPackages[0].Count <= 0 && SaveManager.Instance.normLvlChaptOn[0] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("1_world");
             // The design event carries whole minutes played, for example
             // GameProgression:1_world:90.
             GameAnalytics.NewDesignEvent("GameProgression:1_world:" + Mathf.Floor(timePlayedV / 60).ToString());
         }
-        if (SaveManager.Instance.oldLevelPackages[1].Count <= 0 && (int)SaveManager.Instance.normLvlChaptOn[1] >= 60)
+        if (SaveManager.Instance.oldLevelPackages[1].Count <= 0 && SaveManager.Instance.normLvlChaptOn[1] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("2_world");
             GameAnalytics.NewDesignEvent("GameProgression:2_world:" + Mathf.Floor(timePlayedV / 60).ToString());
         }
-        if (SaveManager.Instance.oldLevelPackages[2].Count <= 0 && (int)SaveManager.Instance.normLvlChaptOn[2] >= 60)
+        if (SaveManager.Instance.oldLevelPackages[2].Count <= 0 && SaveManager.Instance.normLvlChaptOn[2] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("3_world");
             GameAnalytics.NewDesignEvent("GameProgression:3_world:" + Mathf.Floor(timePlayedV / 60).ToString());
         }
-        if (SaveManager.Instance.oldHardLevels[0].Count <= 0 && (int)SaveManager.Instance.hardLvlChaptOn[0] >= 60)
+        if (SaveManager.Instance.oldHardLevels[0].Count <= 0 && SaveManager.Instance.hardLvlChaptOn[0] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("1_h_world");
             GameAnalytics.NewDesignEvent("GameProgression:1_h_world:" + Mathf.Floor(timePlayedV / 60).ToString());
         }
-        if (SaveManager.Instance.oldHardLevels[1].Count <= 0 && (int)SaveManager.Instance.hardLvlChaptOn[1] >= 60)
+        if (SaveManager.Instance.oldHardLevels[1].Count <= 0 && SaveManager.Instance.hardLvlChaptOn[1] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("2_h_world");
             GameAnalytics.NewDesignEvent("GameProgression:2_h_world:" + Mathf.Floor(timePlayedV / 60).ToString());
         }
-        if (SaveManager.Instance.oldHardLevels[2].Count <= 0 && (int)SaveManager.Instance.hardLvlChaptOn[2] >= 60)
+        if (SaveManager.Instance.oldHardLevels[2].Count <= 0 && SaveManager.Instance.hardLvlChaptOn[2] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("3_h_world");
             GameAnalytics.NewDesignEvent("GameProgression:3_h_world:" + Mathf.Floor(timePlayedV / 60).ToString());
@@ -211,9 +211,9 @@ public class EventManager : Singleton<EventManager>
         if (SaveManager.Instance.oldLevelPackages[0].Count <= 0 &&
            SaveManager.Instance.oldLevelPackages[1].Count <= 0 &&
            SaveManager.Instance.oldLevelPackages[2].Count <= 0 &&
-            (int)SaveManager.Instance.normLvlChaptOn[0] >= 60 &&
-            (int)SaveManager.Instance.normLvlChaptOn[1] >= 60 &&
-            (int)SaveManager.Instance.normLvlChaptOn[2] >= 60)
+            SaveManager.Instance.normLvlChaptOn[0] >= 60 &&
+            SaveManager.Instance.normLvlChaptOn[1] >= 60 &&
+            SaveManager.Instance.normLvlChaptOn[2] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("all_nrml_worlds");
             // These three events append raw seconds as a float rather than whole minutes as above.
@@ -222,9 +222,9 @@ public class EventManager : Singleton<EventManager>
         if (SaveManager.Instance.oldHardLevels[0].Count <= 0 &&
            SaveManager.Instance.oldHardLevels[1].Count <= 0 &&
            SaveManager.Instance.oldHardLevels[2].Count <= 0 &&
-            (int)SaveManager.Instance.hardLvlChaptOn[0] >= 60 &&
-            (int)SaveManager.Instance.hardLvlChaptOn[1] >= 60 &&
-            (int)SaveManager.Instance.hardLvlChaptOn[2] >= 60)
+            SaveManager.Instance.hardLvlChaptOn[0] >= 60 &&
+            SaveManager.Instance.hardLvlChaptOn[1] >= 60 &&
+            SaveManager.Instance.hardLvlChaptOn[2] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("all_hard_worlds");
             GameAnalytics.NewDesignEvent("GameProgression:all_hard_worlds:" + timePlayedV);
@@ -233,15 +233,15 @@ public class EventManager : Singleton<EventManager>
         if (SaveManager.Instance.oldLevelPackages[0].Count <= 0 &&
            SaveManager.Instance.oldLevelPackages[1].Count <= 0 &&
            SaveManager.Instance.oldLevelPackages[2].Count <= 0 &&
-            (int)SaveManager.Instance.normLvlChaptOn[0] >= 60 &&
-            (int)SaveManager.Instance.normLvlChaptOn[1] >= 60 &&
-            (int)SaveManager.Instance.normLvlChaptOn[2] >= 60 &&
+            SaveManager.Instance.normLvlChaptOn[0] >= 60 &&
+            SaveManager.Instance.normLvlChaptOn[1] >= 60 &&
+            SaveManager.Instance.normLvlChaptOn[2] >= 60 &&
             SaveManager.Instance.oldHardLevels[0].Count <= 0 &&
            SaveManager.Instance.oldHardLevels[1].Count <= 0 &&
            SaveManager.Instance.oldHardLevels[2].Count <= 0 &&
-            (int)SaveManager.Instance.hardLvlChaptOn[0] >= 60 &&
-            (int)SaveManager.Instance.hardLvlChaptOn[1] >= 60 &&
-            (int)SaveManager.Instance.hardLvlChaptOn[2] >= 60)
+            SaveManager.Instance.hardLvlChaptOn[0] >= 60 &&
+            SaveManager.Instance.hardLvlChaptOn[1] >= 60 &&
+            SaveManager.Instance.hardLvlChaptOn[2] >= 60)
         {
             UM_GameServiceManager.Instance.UnlockAchievement("all_levels");
             GameAnalytics.NewDesignEvent("GameProgression:all_levels:" + timePlayedV);
@@ -571,13 +571,13 @@ public class EventManager : Singleton<EventManager>
 
         for (int i = 0; i < SaveManager.Instance.oldLevelPackages[0].Count; i++)
         {
-            if ((int)SaveManager.Instance.oldLevelPackages[0][i] <= 12)
+            if (SaveManager.Instance.oldLevelPackages[0][i] <= 12)
             {
                 done = false;
                 break;
             }
         }
-        if ((int)SaveManager.Instance.normLvlChaptOn[0] < 12)
+        if (SaveManager.Instance.normLvlChaptOn[0] < 12)
         {
             done = false;
         }
