@@ -600,21 +600,21 @@ public class EventManager : Singleton<EventManager>
         WanaRate = !WanaRate;
     }
     /// <summary>
-    /// Fills the first _i images with Y and the rest with N, then stores _i as the rate; for
-    /// example 2 with five images gives Y, Y, N, N, N.
+    /// Fills the first <paramref name="stars"/> images with Y and the rest with N, then stores it as
+    /// the rate; for example 2 with five images gives Y, Y, N, N, N.
     /// </summary>
-    public void UpdateRateDisplay(int _i)
+    public void UpdateRateDisplay(int stars)
     {
         for (int i = 0; i < img.Length; i++)
         {
-            if (i < _i)
+            if (i < stars)
             {
                 img[i].sprite = Y;
                 continue;
             }
             img[i].sprite = N;
         }
-        rate = _i;
+        rate = stars;
     }
     /// <summary>
     /// Sends the level's time and retries, then clears both for the next level. OnTimeCounting is
